@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Principal;
+
+
+namespace KM
+{
+  using KitManagement.Core;
+  using CLI.Core;
+  /// <summary>
+  /// Reports whether the named kit of the flagged type is the current default; exit code 0 when the
+  /// lookup succeeds, 1 otherwise.
+  /// </summary>
+  internal class IsCurrentKitCommand : CLICommand
+  {
+    /// <summary>
+    /// Static, so each run with -o replaces the writer; only one Execute call per process is
+    /// assumed.
+    /// </summary>
+    static FileWriter fw;
+    public override string Alias
+    {
+      get { return "ick"; }
+    }
+
+    public override string HelpSummary
+    {
+      get { return "Displays true if specified kit is current, false otherwise"; }
+    }
+
+    public override string Name
+    {
+      get { return "IsCurrentKit"; }
+    }
+
+    public override string Usage
+    {
+      get { return "IsCurrentKit [-t] [-p] [-e] <Kit ID>"; }
+    }
+
+    public override CLI.Core.CLIUnnamedParameter[] UnNamedParameters
+    {
+      get
+      {
+        List<CLIUnnamedParameter> parameters = new List<CLIUnnamedParameter>();
+        parameters.Add(new CLIUnnamedParameter("IsCurrent", "The ID of the toolset to be tested for being current."));
+        return parameters.ToArray();
+      }
+    }
+    
+    public override WindowsBuiltInRole RequiredExecutionLevel
+    {
+      get
+      {
+        return WindowsBuiltInRole.Administrator;
+      }
+    }
+    public override CLI.Core.CLIFlag[] Flags
+    {
+      get
+      {
+        List<CLIFlag> arguments = new List<CLIFlag>();
+        arguments.Add(new CLIFlag("Toolset", "t", "Sets current BREW MP Toolset."));
+        arguments.Add(new CLIFlag("Platform", "p", "Sets current BREW MP Platform."));
+        arguments.Add(new CLIFlag("Testset", "e", "Sets current BREW MP Testset."));
+        arguments.Add(new CLIFlag("OutputToFile", "o", "Outputs the results to a file Results.txt in folder KM under user's application data folder."));
+        return arguments.ToArray();
+      }
+    }
+
+    public override int Execute(List<string> unnamedParameters, Dictionary<string, string> namedParmaeters, List<string> flags)
+    {
+      bool outputToFile = false;
+
+      if (flags.Contains("OutputToFile") || flags.Contains("o"))
+      {
+        outputToFile = true;
+        fw = new FileWriter();
+      }
+
+      string toolsetName = string.Empty;
+      bool ret = false;
+      KitRequestEnum kitType = KitRequestEnum.UnKnown;
+      
+      // Flags are checked in order, so when several are given the last one wins: -t -e queries a
+      // testset.
+      if (flags.Contains("Toolset") || flags.Contains("t"))
+        kitType = KitRequestEnum.Toolset;
+      if (flags.Contains("Platform") || flags.Contains("p"))
+        kitType = KitRequestEnum.Platform;
+      if (flags.Contains("Testset") || flags.Contains("e"))
+        kitType = KitRequestEnum.Testset;
+      
+      try
+      {
+        // Index 1 holds the kit ID, so index 0 is presumably the command name; a missing ID throws
+        // here and falls through to the "Did not find" path.
+        toolsetName = unnamedParameters[1];
+        if (kitType == KitRequestEnum.Toolset)
+        {
+          // With no type flag, kitType stays UnKnown, none of these branches run, and the command
+          // prints False with exit code 0.
+          KitManagement.Core.Toolset toolSetNew = (KitManagement.Core.Toolset)KitManagement.Core.KitManager.GetKit(kitType, toolsetName);
+
+          // A null result from GetKit throws here and is reported as "Did not find", not as False.
+          ret = toolSetNew.IsDefault;
+        }
+        if (kitType == KitRequestEnum.Platform)
+        {
+          KitManagement.Core.Platform toolSetNew = (KitManagement.Core.Platform)KitManagement.Core.KitManager.GetKit(kitType, toolsetName);
+
+          ret = toolSetNew.IsDefault;
+        }
+        if (kitType == KitRequestEnum.Testset)
+        {
+          KitManagement.Core.Testset toolSetNew = (KitManagement.Core.Testset)KitManagement.Core.KitManager.GetKit(kitType, toolsetName);
+
+          ret = toolSetNew.IsDefault;
+        }
+
+        if (outputToFile)
+        {
+          fw.WriteOneLine(ret.ToString());
+          fw.WriteErrorCode(0);
+          fw.Close();
+        }
+        else
+        {
+          Console.WriteLine(ret);
+        }
+
+        return 0;
+      }
+      catch (Exception ex)
+      {
+        if (outputToFile)
+          fw.WriteOneLine(ex.Message.ToString());
+        else
+          Console.WriteLine(ex.Message.ToString());
+      }
+      // Reached only after an exception, since the try block always returns.
+      if (outputToFile)
+      {
+        fw.WriteOneLine("Did not find " + toolsetName);
+        fw.WriteErrorCode(1);
+        fw.Close();
+      }
+      else
+      {
+        Console.WriteLine("Did not find " + toolsetName);
+      }
+
+      return 1;
+    }
+  }
+}

@@ -1,0 +1,150 @@
+using System.Collections.Generic;
+using System.Security.Principal;
+
+using CLI.Core;
+using KitManagement.Core;
+
+
+namespace KM
+{
+    /// <summary>
+    /// Command that points the repository directory of one or more kit types at the path given as
+    /// the second unnamed argument. It returns 0 on success and -1 on failure.
+    /// </summary>
+    class SetCurrentKitDirectoryCommand : CLICommand
+    {
+        public override string Alias
+        {
+            get { return "sckd"; }
+        }
+
+        public override string HelpSummary
+        {
+            get { return "Sets the default kit directory."; }
+        }
+
+        public override string Name
+        {
+            get { return "SetCurrentKitDirectory"; }
+        }
+
+        public override string Usage
+        {
+            get { return "SetCurrentKitDirectory [Kit Name] [Kit Directory Path]"; }
+        }
+
+        public override CLIUnnamedParameter[] UnNamedParameters
+        {
+            get
+            {
+                List<CLIUnnamedParameter> unnamedParams
+                    = new List<CLIUnnamedParameter>();
+
+                unnamedParams.Add(new CLIUnnamedParameter(
+                    "Kit Name", "The name of the kit to set as the default."));
+                unnamedParams.Add(new CLIUnnamedParameter(
+                    "Kit Directory Path", "The directory of a kit to set as the default."));
+
+                return unnamedParams.ToArray();
+            }
+        }
+
+        public override string Notes
+        {
+            get
+            {
+                System.Text.StringBuilder notes = new System.Text.StringBuilder();
+
+                notes.Append("If the directory specified does not exist, it will be ");
+                notes.Append("created. Kit in the existing repository will not ");
+                notes.Append("be moved, modified, or affected by this command. ");
+                notes.Append("However, changing the repository location will prevent ");
+                notes.Append("kit in the old repository from being found.");
+
+                return notes.ToString();
+            }
+        }
+
+        public override WindowsBuiltInRole RequiredExecutionLevel
+        {
+            get { return WindowsBuiltInRole.Administrator; }
+        }
+
+        public override CLIFlag[] Flags
+        {
+            get
+            {
+                List<CLIFlag> flags = new List<CLIFlag>();
+                // The short names here are "to", "pl" and "te", but Execute checks only the long
+                // names. Passing a short flag alone therefore changes nothing.
+                flags.Add(new CLIFlag("Toolset", "to", "Sets current BREW MP Toolset."));
+                flags.Add(new CLIFlag("Platform", "pl", "Sets current BREW MP Platform."));
+                flags.Add(new CLIFlag("Testset", "te", "Sets current BREW MP Testset."));
+                flags.Add(new CLIFlag("OutputToFile", "o", "Outputs the results to a file Results.txt in folder KM under user's application data folder."));
+                return flags.ToArray();
+            }
+        }
+
+        
+        public override int Execute(
+            List<string> unnamedArgs,
+            Dictionary<string, string> namedArgs,
+            List<string> flags)
+        {
+            bool outputToFile = false;
+            if (flags.Contains("OutputToFile") || flags.Contains("o"))
+                outputToFile = true;
+            
+            KitRequestEnum kitType = KitRequestEnum.NONE;
+
+            /* If the user did not provide a valid folder as
+             * the directory to the current repository, then
+             * error out. */
+            if (unnamedArgs.Count < 2)
+            {
+                OutputHelper.WriteResults("A path must be specified.",
+                    -1, outputToFile);
+                return -1;
+            }
+            else
+            {
+                try
+                {
+                    /* Set the current kit directory to the directory that the 
+                     * user specified. */
+                    if( flags.Contains("Toolset") ){
+                        kitType = KitRequestEnum.Toolset;
+                        KitManager.SetToolsetsAllDirectory(unnamedArgs[1]);
+                    }
+
+                    if (flags.Contains("Platform"))
+                    {
+                        kitType = KitRequestEnum.Platform;
+                        KitManager.SetPlatformsAllDirectory(unnamedArgs[1]);
+                    }
+
+                    if (flags.Contains("Testset"))
+                    {
+                        kitType = KitRequestEnum.Testset;
+                        KitManager.SetTestsetsAllDirectory(unnamedArgs[1]);
+                    }
+                    
+                }
+                catch(System.Exception e)
+                {
+                    OutputHelper.WriteResults(e.Message,
+                        -1, outputToFile);
+                    return -1;
+                }
+
+                /* Success */
+                string returnString = string.Format(
+                    "Successfully changed {0} repository to \"{1}\"",
+                    kitType, unnamedArgs[1]);
+                OutputHelper.WriteResults(returnString,
+                    0, outputToFile);
+                return 0;
+            }
+        }
+    }
+}
