@@ -63,8 +63,8 @@ namespace KM
         {
             get
             {
-                // Execute reads these flags by position (0 Toolset, 1 Platform, 2 Testset, 4
-                // OutputToFile), so inserting or reordering entries changes which flag each check
+                // Execute reads these flags by position (0 Toolset, 1 Platform, 2 Testset, 3 Verbose,
+                // 4 OutputToFile), so inserting or reordering entries changes which flag each check
                 // tests.
                 List<CLIFlag> cliFlags = new List<CLIFlag>();
                 cliFlags.Add(new CLIFlag("Toolset", "t", "Sets current BREW MP Toolset."));
@@ -153,6 +153,10 @@ namespace KM
             if (flags.Contains(this.Flags[2].FullName) || flags.Contains(this.Flags[2].ShortName))
             {
                 whichKit = KitRequestEnum.Testset;
+            }
+            if (flags.Contains(this.Flags[3].FullName) || flags.Contains(this.Flags[3].ShortName))
+            {
+                KitManager.MessageAvailable += KitManager_MessageAvailable;
             }
             // Only ToolsetInstructionException and ApplicationException are caught here; any other
             // exception leaves Execute without writing an error code or closing the file.

@@ -104,22 +104,19 @@ namespace KM
         public override int Execute(List<string> unnamedParameters, Dictionary<string, string> namedParmaeters, List<string> flags)
         {
             bool bwriteToFile = false;
-            // Only the short name "o" is checked, so passing the full name OutputToFile does not
-            // turn on file output here.
-            if (flags.Contains(this.Flags[0].ShortName) )
+            if (flags.Contains(this.Flags[0].FullName) || flags.Contains(this.Flags[0].ShortName))
             {
                 bwriteToFile = true;
             }
             StringBuilder output = new StringBuilder();
-            // The letters shown in brackets are only display text; for Testset the command flags
-            // elsewhere use "e", not the "a" shown here.
+            // The letters shown in brackets are the kit-type flags of the other commands.
             output.Append(@"Toolset (t)");
             // The verbatim string adds a literal backslash followed by n, not a line break, so
             // whatever reads this output has to split on that two-character sequence.
             output.Append(@"\n");
             output.Append(@"Platform (p)");
             output.Append(@"\n");
-            output.Append(@"Testset (a)");
+            output.Append(@"Testset (e)");
             output.Append(@"\n");
             // The result is always reported as success, because there is no failure path in this
             // command.

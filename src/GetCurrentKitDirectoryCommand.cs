@@ -57,7 +57,6 @@ namespace KM
             get
             {
                 // Execute reads these by position: 0 to 2 are the kit types and 3 is OutputToFile.
-                // The short names "to", "pl" and "te" are not checked for kit types.
                 List<CLIFlag> cliFlags = new List<CLIFlag>();
                 cliFlags.Add(new CLIFlag("Toolset", "to", "Returns current BREW MP Toolset."));
                 cliFlags.Add(new CLIFlag("Platform", "pl", "Returns current BREW MP Platform."));
@@ -99,17 +98,16 @@ namespace KM
             }
             string currrentKitPath = string.Empty;
             KitRequestEnum whichKit = KitRequestEnum.INVALID;
-            // Only full flag names select the kit type, so passing the short names "to", "pl" or
-            // "te" leaves whichKit INVALID. With several flags the last match wins.
-            if (flags.Contains(this.Flags[0].FullName))
+            // With several flags the last match wins.
+            if (flags.Contains(this.Flags[0].FullName) || flags.Contains(this.Flags[0].ShortName))
             {
                 whichKit = KitRequestEnum.Toolset;
             }
-            if (flags.Contains(this.Flags[1].FullName))
+            if (flags.Contains(this.Flags[1].FullName) || flags.Contains(this.Flags[1].ShortName))
             {
                 whichKit = KitRequestEnum.Platform;
             }
-            if (flags.Contains(this.Flags[2].FullName))
+            if (flags.Contains(this.Flags[2].FullName) || flags.Contains(this.Flags[2].ShortName))
             {
                 whichKit = KitRequestEnum.Testset;
             }

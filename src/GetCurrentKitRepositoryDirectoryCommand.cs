@@ -121,9 +121,8 @@ namespace KM
             // type was selected.
             var currrentKitPath = string.Empty;
             KitRequestEnum whichKit = KitRequestEnum.INVALID;
-            // Unlike GetCurrentKitDirectory, short names select the kit type here too. The checks
-            // run in order and a later flag overrides an earlier one, so -t -e resolves to
-            // Testset.
+            // Either the full or the short name selects the kit type. The checks run in order and a
+            // later flag overrides an earlier one, so -t -e resolves to Testset.
             if(flags.Contains(this.Flags[0].FullName) || flags.Contains(this.Flags[0].ShortName))
             {
                 whichKit = KitRequestEnum.Toolset;

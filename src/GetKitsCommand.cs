@@ -115,9 +115,7 @@ namespace KM
         public override int Execute(List<string> unnamedParameters, Dictionary<string, string> namedParmaeters, List<string> flags)
         {
             bool bwriteToFile = false;
-            // Only the short name "o" enables file output here; the full name OutputToFile is not
-            // checked.
-            if(flags.Contains(this.Flags[3].ShortName))
+            if(flags.Contains(this.Flags[3].FullName) || flags.Contains(this.Flags[3].ShortName))
             {
                 bwriteToFile = true;
             }

@@ -160,8 +160,7 @@ namespace KM
         Console.WriteLine("No include paths available");
       }
 
-      // Every path that gets this far returns 1, including a successful listing.
-      return 1;
+      return 0;
     }
     #endregion public override Execute
   }

@@ -24,6 +24,11 @@ namespace KM
       engine.Commands.Add(new RemoveKitsCommand());
       engine.Commands.Add(new ListKitIncludePathsCommand());
       engine.Commands.Add(new QueryXPathValue());
+      engine.Commands.Add(new GetAvailableKitTypesCommand());
+      engine.Commands.Add(new GetCurrentKitDirectoryCommand());
+      engine.Commands.Add(new SetCurrentKitDirectoryCommand());
+      engine.Commands.Add(new SetKitAllDirectoryCommand());
+      engine.Commands.Add(new GetKitAllDirectoryCommand());
 
       return engine.Execute(args);
     }

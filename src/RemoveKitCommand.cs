@@ -108,9 +108,7 @@ namespace KM
       {
         msg = String.Format("Unable to remove {0} \"{1}\"", kitType, path);
 
-        // Writes the exception text as both output and error code, so the file's error code is a
-        // message, not a number.
-        OutputHelper.WriteResults(ex.Message, ex.Message, outputToFile);
+        OutputHelper.WriteResults(ex.Message, -1, outputToFile);
 
         // The original exception is kept as the inner exception.
         throw new CLIExecutionException(msg, ex);

@@ -72,9 +72,6 @@ namespace KM
 
       if (flags.Contains("OutputToFile") || flags.Contains("o"))
       {
-        // Drops the last unnamed argument in file mode, which assumes the engine leaves a token
-        // for -o at the end of the list.
-        unnamedParameters.RemoveAt(unnamedParameters.Count - 1);
         outputToFile = true;
         fw = new FileWriter();
       }

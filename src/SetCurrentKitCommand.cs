@@ -104,9 +104,7 @@ namespace KM
             List<string> flags)
         {
             bool outputToFile = false;
-            // Only "O" and "o" are checked here, so the long flag name "OutputToFile" does not
-            // turn on file output in this command.
-            if (flags.Contains("O") || flags.Contains("o"))
+            if (flags.Contains("OutputToFile") || flags.Contains("o"))
                 outputToFile = true;
 
             object kit = null;
@@ -122,7 +120,7 @@ namespace KM
                 kitType = KitRequestEnum.Platform;
             if (flags.Contains("Testset") || flags.Contains("e"))
                 kitType = KitRequestEnum.Testset;
-
+            kitTypeString = kitType.ToString();
 
             /* If the user provided a kit target name, find the 
              * desired kit. */
@@ -155,10 +153,10 @@ namespace KM
                  * if so, return that value. */
                 object defaultKit = FindDefaultKit(kitType);
 
-                // Success is reported without changing anything. The message uses kitTypeString
-                // and kitTarget, which are both still empty on this path.
+                // Success is reported without changing anything.
                 if (defaultKit != null)
                 {
+                    kitTarget = ((Kit)defaultKit).Name;
                     /* Return the configured default */
                     String cdString = string.Format(
                         "The default {0} is already configured to \"{1}\"",
@@ -193,6 +191,7 @@ namespace KM
                         }
 
                         kit = instances[0];
+                        kitTarget = instances[0].Name;
                     }
 
                     if (kitType == KitRequestEnum.Platform)
@@ -210,6 +209,7 @@ namespace KM
                         }
 
                         kit = instances[0];
+                        kitTarget = instances[0].Name;
                     }
 
                     if (kitType == KitRequestEnum.Testset)
@@ -227,6 +227,7 @@ namespace KM
                         }
 
                         kit = instances[0];
+                        kitTarget = instances[0].Name;
                     }
                 }
             }

@@ -75,8 +75,6 @@ namespace KM
             get
             {
                 List<CLIFlag> flags = new List<CLIFlag>();
-                // The short names here are "to", "pl" and "te", but Execute checks only the long
-                // names. Passing a short flag alone therefore changes nothing.
                 flags.Add(new CLIFlag("Toolset", "to", "Sets current BREW MP Toolset."));
                 flags.Add(new CLIFlag("Platform", "pl", "Sets current BREW MP Platform."));
                 flags.Add(new CLIFlag("Testset", "te", "Sets current BREW MP Testset."));
@@ -112,18 +110,18 @@ namespace KM
                 {
                     /* Set the current kit directory to the directory that the 
                      * user specified. */
-                    if( flags.Contains("Toolset") ){
+                    if( flags.Contains("Toolset") || flags.Contains("to") ){
                         kitType = KitRequestEnum.Toolset;
                         KitManager.SetToolsetsAllDirectory(unnamedArgs[1]);
                     }
 
-                    if (flags.Contains("Platform"))
+                    if (flags.Contains("Platform") || flags.Contains("pl"))
                     {
                         kitType = KitRequestEnum.Platform;
                         KitManager.SetPlatformsAllDirectory(unnamedArgs[1]);
                     }
 
-                    if (flags.Contains("Testset"))
+                    if (flags.Contains("Testset") || flags.Contains("te"))
                     {
                         kitType = KitRequestEnum.Testset;
                         KitManager.SetTestsetsAllDirectory(unnamedArgs[1]);

@@ -1,0 +1,13 @@
+namespace KitManagement.Core
+{
+    /// <summary>
+    /// A testset kit.
+    /// </summary>
+    public class Testset : Kit
+    {
+        public Testset(string directory)
+            : base(KitRequestEnum.Testset, directory)
+        {
+        }
+    }
+}
