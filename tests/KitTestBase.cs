@@ -16,6 +16,7 @@ namespace KM.Tests
         protected readonly string Root;
         protected readonly string Toolsets;
         protected readonly string Platforms;
+        protected readonly string Testsets;
 
         protected KitTestBase()
         {
@@ -23,14 +24,15 @@ namespace KM.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             Toolsets = Path.Combine(Root, "toolsets");
             Platforms = Path.Combine(Root, "platforms");
+            Testsets = Path.Combine(Root, "testsets");
             WriteKit(Toolsets, "ts1", "<Kit name=\"Toolset One\"><Component name=\"Compiler\" optional=\"false\" installed=\"true\"/>"
                 + "<Component name=\"Docs\" optional=\"true\" installed=\"false\"/><Component name=\"Samples\" optional=\"true\"/></Kit>");
             WriteKit(Toolsets, "ts2", "<Kit name=\"Toolset Two\"><Component name=\"Linker\" optional=\"false\"/></Kit>");
             WriteKit(Platforms, "pl1", "<Kit name=\"Platform One\"><IncludePath>inc</IncludePath><IncludePath>/usr/include</IncludePath></Kit>");
-            WriteKit(Path.Combine(Root, "testsets"), "te1", "<Kit name=\"Testset One\"/>");
+            WriteKit(Testsets, "te1", "<Kit name=\"Testset One\"/>");
             KitManager.SetToolsetsAllDirectory(Toolsets);
             KitManager.SetPlatformsAllDirectory(Platforms);
-            KitManager.SetTestsetsAllDirectory(Path.Combine(Root, "testsets"));
+            KitManager.SetTestsetsAllDirectory(Testsets);
         }
 
         public void Dispose()

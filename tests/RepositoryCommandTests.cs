@@ -27,7 +27,7 @@ namespace KM.Tests
             Assert.Equal(0, Run(out output, "gckd", "-Toolset"));
             Assert.Equal(Toolsets + "\n", output);
             Assert.Equal(0, Run(out output, "gckd", "-te"));
-            Assert.Equal(Path.Combine(Root, "testsets") + "\n", output);
+            Assert.Equal(Testsets + "\n", output);
         }
 
         [Fact]
