@@ -80,10 +80,10 @@ namespace KM
 
       string toolsetName = string.Empty;
       bool ret = false;
-      KitRequestEnum kitType = KitRequestEnum.UnKnown;
+      KitRequestEnum kitType = KitRequestEnum.Toolset;
       
-      // Flags are checked in order, so when several are given the last one wins: -t -e queries a
-      // testset.
+      // With no type flag the ID is a toolset's. Flags are checked in order, so when several are
+      // given the last one wins: -t -e queries a testset.
       if (flags.Contains("Toolset") || flags.Contains("t"))
         kitType = KitRequestEnum.Toolset;
       if (flags.Contains("Platform") || flags.Contains("p"))
@@ -98,8 +98,6 @@ namespace KM
         toolsetName = unnamedParameters[1];
         if (kitType == KitRequestEnum.Toolset)
         {
-          // With no type flag, kitType stays UnKnown, none of these branches run, and the command
-          // prints False with exit code 0.
           KitManagement.Core.Toolset toolSetNew = (KitManagement.Core.Toolset)KitManagement.Core.KitManager.GetKit(kitType, toolsetName);
 
           // A null result from GetKit throws here and is reported as "Did not find", not as False.

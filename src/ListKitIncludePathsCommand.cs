@@ -95,7 +95,7 @@ namespace KM
       // The type flags are independent checks, so -t -p -e runs all three sections in one call.
       if (flags.Contains("Toolset") || flags.Contains("t"))
       {
-        Console.WriteLine("No include paths available");
+        OutputHelper.WriteResults("No include paths available", 0, outputToFile);
       }
 
       if (flags.Contains("Platform") || flags.Contains("p"))
@@ -157,7 +157,7 @@ namespace KM
 
       if (flags.Contains("Testset") || flags.Contains("e"))
       {
-        Console.WriteLine("No include paths available");
+        OutputHelper.WriteResults("No include paths available", 0, outputToFile);
       }
 
       return 0;

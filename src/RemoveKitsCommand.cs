@@ -91,7 +91,7 @@ namespace KM
 
       try
       {
-        // With no type flag, UnKnown is passed through to RemoveAll.
+        // With no type flag, UnKnown is passed through to RemoveAll, which refuses it.
         KitManagement.Core.KitManager.RemoveAll(kitType);
       }
       catch(Exception ex)

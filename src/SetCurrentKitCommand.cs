@@ -233,11 +233,17 @@ namespace KM
             }
 
 
+            /* With NONE no kit was looked up, so there is nothing to set */
+            if (kit == null)
+            {
+                OutputHelper.WriteResults("A kit-type must be specified.", -1, outputToFile);
+                return -1;
+            }
+
             /* Finally, at this point, the specified kit is set as the default */
             try
             {
-                // The kit type chooses the cast. With NONE no branch runs, and the command still
-                // reports success even though nothing was made default.
+                // The kit type chooses the cast.
                 if (kitType == KitRequestEnum.Toolset)
                 {
                     Toolset tool = (Toolset)kit;

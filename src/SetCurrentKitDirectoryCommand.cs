@@ -93,7 +93,7 @@ namespace KM
             if (flags.Contains("OutputToFile") || flags.Contains("o"))
                 outputToFile = true;
             
-            KitRequestEnum kitType = KitRequestEnum.NONE;
+            List<KitRequestEnum> kitTypes = new List<KitRequestEnum>();
 
             /* If the user did not provide a valid folder as
              * the directory to the current repository, then
@@ -111,19 +111,19 @@ namespace KM
                     /* Set the current kit directory to the directory that the 
                      * user specified. */
                     if( flags.Contains("Toolset") || flags.Contains("to") ){
-                        kitType = KitRequestEnum.Toolset;
+                        kitTypes.Add(KitRequestEnum.Toolset);
                         KitManager.SetToolsetsAllDirectory(unnamedArgs[1]);
                     }
 
                     if (flags.Contains("Platform") || flags.Contains("pl"))
                     {
-                        kitType = KitRequestEnum.Platform;
+                        kitTypes.Add(KitRequestEnum.Platform);
                         KitManager.SetPlatformsAllDirectory(unnamedArgs[1]);
                     }
 
                     if (flags.Contains("Testset") || flags.Contains("te"))
                     {
-                        kitType = KitRequestEnum.Testset;
+                        kitTypes.Add(KitRequestEnum.Testset);
                         KitManager.SetTestsetsAllDirectory(unnamedArgs[1]);
                     }
                     
@@ -134,11 +134,17 @@ namespace KM
                         -1, outputToFile);
                     return -1;
                 }
+                if (kitTypes.Count == 0)
+                {
+                    OutputHelper.WriteResults("A kit-type must be specified.",
+                        -1, outputToFile);
+                    return -1;
+                }
 
                 /* Success */
                 string returnString = string.Format(
                     "Successfully changed {0} repository to \"{1}\"",
-                    kitType, unnamedArgs[1]);
+                    string.Join(", ", kitTypes), unnamedArgs[1]);
                 OutputHelper.WriteResults(returnString,
                     0, outputToFile);
                 return 0;

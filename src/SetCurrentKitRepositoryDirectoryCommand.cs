@@ -117,6 +117,12 @@ namespace KM
                     -1, outputToFile);
                 return -1;
             }
+            else if (kitType == KitRequestEnum.NONE)
+            {
+                OutputHelper.WriteResults("A kit-type must be specified.",
+                    -1, outputToFile);
+                return -1;
+            }
             else
             {
                 try

@@ -7,8 +7,8 @@ using KitManagement.Core;
 namespace KM
 {
     /// <summary>
-    /// Command that sets the toolset repository directory from the second unnamed argument. The
-    /// kit-type flags are declared but not read in Execute.
+    /// Command that sets the repository directory of the flagged kit type, the toolset's when none
+    /// is flagged, from the second unnamed argument.
     /// </summary>
     class SetKitAllDirectoryCommand : CLICommand 
     {
@@ -63,28 +63,33 @@ namespace KM
             List<string> flags)
         {
             bool outputToFile = false;
-            // File output is chosen by the argument count rather than by the "o" flag: exactly
-            // three unnamed arguments turns it on.
-            if (unnamedParameters.Count == 3)
+            if (flags.Contains("OutputToFile") || flags.Contains("o"))
                 outputToFile = true;
             
 
             string directory = "";
             try
             {
-                // Fewer than two unnamed arguments makes this index throw. The empty catch then
-                // swallows the exception, as it does any error from the setter.
+                // Fewer than two unnamed arguments makes this index throw, and the catch reports it
+                // as it does any error from the setter.
                 directory = unnamedParameters[1];
 
-                KitManager.SetToolsetsAllDirectory(directory);
+                if (flags.Contains("Platform") || flags.Contains("pl"))
+                    KitManager.SetPlatformsAllDirectory(directory);
+                else if (flags.Contains("Testset") || flags.Contains("te"))
+                    KitManager.SetTestsetsAllDirectory(directory);
+                else
+                    KitManager.SetToolsetsAllDirectory(directory);
                      
             }
-            catch
+            catch (System.Exception e)
             {
+                OutputHelper.WriteResults(e.Message, -1, outputToFile);
+                return -1;
             }
 
-            // The result is 1 on every path, including failures, and no message is written.
-            return 1;
+            OutputHelper.WriteResults(string.Format("Successfully changed kit repository to \"{0}\"", directory), 0, outputToFile);
+            return 0;
 
         }
     }

@@ -66,6 +66,8 @@ namespace KM.Tests
         public void SetCurrentKitSelectsByNameByFolderOrTheFirst()
         {
             string output;
+            Assert.Equal(-1, Run(out output, "sck"));
+            Assert.Equal("A kit-type must be specified.\n", output);
             Assert.Equal(0, Run(out output, "sck", "-t"));
             Assert.True(IsDefault(KitRequestEnum.Toolset, "ts1"));
             Assert.Equal(0, Run(out output, "sck", "-t", "Toolset Two"));
@@ -81,6 +83,8 @@ namespace KM.Tests
         {
             string output;
             string folder = Path.Combine(Root, "new testsets");
+            Assert.Equal(-1, Run(out output, "srd", folder));
+            Assert.Equal("A kit-type must be specified.\n", output);
             Assert.Equal(0, Run(out output, "srd", "-e", folder));
             Assert.True(Directory.Exists(folder));
             Assert.Equal(folder, KitManager.TestsetsAllDirectory);
@@ -92,6 +96,9 @@ namespace KM.Tests
             string output;
             Run(out output, "sck", "-p", "pl1");
             Assert.Equal(0, Run(out output, "ick", "-p", "Platform One"));
+            Assert.Equal("True\n", output);
+            Run(out output, "sck", "-t", "ts1");
+            Assert.Equal(0, Run(out output, "ick", "Toolset One"));
             Assert.Equal("True\n", output);
             Assert.Equal(1, Run(out output, "ick", "-t", "nope"));
             Assert.EndsWith("Did not find nope\n", output);
@@ -144,6 +151,8 @@ namespace KM.Tests
         public void RemoveKitsDeletesEveryKitOfTheType()
         {
             string output;
+            Assert.Equal(-1, Run(out output, "rks", "all"));
+            Assert.Equal(2, KitManager.GetKits(KitRequestEnum.Toolset).Length);
             Assert.Equal(0, Run(out output, "rks", "-t", "all"));
             Assert.Empty(KitManager.GetKits(KitRequestEnum.Toolset));
             Assert.Single(KitManager.GetKits(KitRequestEnum.Platform));

@@ -35,6 +35,8 @@ namespace KM.Tests
         {
             string output;
             string folder = Path.Combine(Root, "other");
+            Assert.Equal(-1, Run(out output, "sckd", folder));
+            Assert.Equal(Platforms, KitManager.PlatformsAllDirectory);
             Assert.Equal(0, Run(out output, "sckd", "-Platform", folder));
             Assert.Equal(folder, KitManager.PlatformsAllDirectory);
             Assert.Equal(0, Run(out output, "sckd", "-to", folder));
@@ -43,12 +45,18 @@ namespace KM.Tests
         }
 
         [Fact]
-        public void SetKitAllDirectoryChangesTheToolsetRepository()
+        public void SetKitAllDirectoryChangesTheRepositoryOfTheFlaggedType()
         {
             string output;
             string folder = Path.Combine(Root, "other");
-            Assert.Equal(1, Run(out output, "skad", folder));
+            Assert.Equal(0, Run(out output, "skad", folder));
             Assert.Equal(folder, KitManager.ToolsetsAllDirectory);
+            Assert.Equal(0, Run(out output, "skad", "-pl", "-o", Testsets));
+            Assert.Equal(Testsets, KitManager.PlatformsAllDirectory);
+            Assert.Equal(folder, KitManager.ToolsetsAllDirectory);
+            Assert.Contains("Error code:0", ReadOutputFile("Results.txt"));
+            Assert.Equal(-1, Run(out output, "skad"));
+            Assert.NotEqual(string.Empty, output);
         }
     }
 }

@@ -117,10 +117,7 @@ namespace KitManagement.Core
         /// <exception cref="ToolsetInstructionException">The type is none of the three kit types.</exception>
         public static void Disable(KitRequestEnum kitType)
         {
-            if (kitType != KitRequestEnum.Toolset && kitType != KitRequestEnum.Platform && kitType != KitRequestEnum.Testset)
-            {
-                throw new ToolsetInstructionException(string.Format("\"{0}\" is not a kit type; use Toolset, Platform or Testset.", kitType));
-            }
+            CheckKitType(kitType);
             foreach (Kit kit in GetKits(kitType))
             {
                 if (kit.IsDefault && MessageAvailable != null)
@@ -148,11 +145,24 @@ namespace KitManagement.Core
         /// <summary>
         /// Deletes the folders of every kit of a type.
         /// </summary>
+        /// <exception cref="ToolsetInstructionException">The type is none of the three kit types.</exception>
         public static void RemoveAll(KitRequestEnum kitType)
         {
+            CheckKitType(kitType);
             foreach (Kit kit in GetKits(kitType))
             {
                 Directory.Delete(kit.Directory, true);
+            }
+        }
+
+        /// <summary>
+        /// Refuses a value that is none of the three kit types.
+        /// </summary>
+        private static void CheckKitType(KitRequestEnum kitType)
+        {
+            if (kitType != KitRequestEnum.Toolset && kitType != KitRequestEnum.Platform && kitType != KitRequestEnum.Testset)
+            {
+                throw new ToolsetInstructionException(string.Format("\"{0}\" is not a kit type; use Toolset, Platform or Testset.", kitType));
             }
         }
 
