@@ -96,7 +96,7 @@ namespace KM
             {
                 bwriteToFile = true;
             }
-            string currrentKitPath = string.Empty;
+            string currentKitPath = string.Empty;
             KitRequestEnum whichKit = KitRequestEnum.INVALID;
             // With several flags the last match wins.
             if (flags.Contains(this.Flags[0].FullName) || flags.Contains(this.Flags[0].ShortName))
@@ -115,25 +115,25 @@ namespace KM
             // reports "not configured".
             if (whichKit == KitRequestEnum.Toolset)
             {
-                currrentKitPath = KitManager.ToolsetsAllDirectory;
+                currentKitPath = KitManager.ToolsetsAllDirectory;
             }
             if (whichKit == KitRequestEnum.Platform)
             {
-                currrentKitPath = KitManager.PlatformsAllDirectory;
+                currentKitPath = KitManager.PlatformsAllDirectory;
             }
             if (whichKit == KitRequestEnum.Testset)
             {
-                currrentKitPath = KitManager.TestsetsAllDirectory;
+                currentKitPath = KitManager.TestsetsAllDirectory;
             }
             // Both a missing flag and an unset KitManager directory end up here with the same
             // message and -1.
-            if (string.IsNullOrEmpty(currrentKitPath))
+            if (string.IsNullOrEmpty(currentKitPath))
             {
                 OutputHelper.WriteResults("A repository is not configured.", -1, bwriteToFile);
                 return -1;
             }
 
-            OutputHelper.WriteResults(currrentKitPath, 0, bwriteToFile);
+            OutputHelper.WriteResults(currentKitPath, 0, bwriteToFile);
             return 0;
         }
     }

@@ -119,7 +119,7 @@ namespace KM
             }
             // It starts empty so that the IsNullOrEmpty check below covers the case where no kit
             // type was selected.
-            var currrentKitPath = string.Empty;
+            var currentKitPath = string.Empty;
             KitRequestEnum whichKit = KitRequestEnum.INVALID;
             // Either the full or the short name selects the kit type. The checks run in order and a
             // later flag overrides an earlier one, so -t -e resolves to Testset.
@@ -141,25 +141,25 @@ namespace KM
             // no per-kit lookup is done.
             if(whichKit == KitRequestEnum.Toolset)
             {
-                currrentKitPath = KitManager.ToolsetsAllDirectory;
+                currentKitPath = KitManager.ToolsetsAllDirectory;
             }
             if(whichKit == KitRequestEnum.Platform)
             {
-                currrentKitPath = KitManager.PlatformsAllDirectory;
+                currentKitPath = KitManager.PlatformsAllDirectory;
             }
             if(whichKit == KitRequestEnum.Testset)
             {
-                currrentKitPath = KitManager.TestsetsAllDirectory;
+                currentKitPath = KitManager.TestsetsAllDirectory;
             }
             // A null or empty directory from KitManager is treated the same as no flag: the
             // message is printed and -1 is returned.
-            if (string.IsNullOrEmpty(currrentKitPath))
+            if (string.IsNullOrEmpty(currentKitPath))
             {
                 OutputHelper.WriteResults("A repository is not configured.", -1, bwriteToFile);
                 return -1;
             }
 
-            OutputHelper.WriteResults(currrentKitPath, 0, bwriteToFile);
+            OutputHelper.WriteResults(currentKitPath, 0, bwriteToFile);
             return 0;
         }
     }

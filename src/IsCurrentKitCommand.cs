@@ -78,7 +78,7 @@ namespace KM
         fw = new FileWriter();
       }
 
-      string toolsetName = string.Empty;
+      string kitName = string.Empty;
       bool ret = false;
       KitRequestEnum kitType = KitRequestEnum.Toolset;
       
@@ -95,25 +95,25 @@ namespace KM
       {
         // Index 1 holds the kit ID, so index 0 is presumably the command name; a missing ID throws
         // here and falls through to the "Did not find" path.
-        toolsetName = unnamedParameters[1];
+        kitName = unnamedParameters[1];
         if (kitType == KitRequestEnum.Toolset)
         {
-          KitManagement.Core.Toolset toolSetNew = (KitManagement.Core.Toolset)KitManagement.Core.KitManager.GetKit(kitType, toolsetName);
+          KitManagement.Core.Toolset toolset = (KitManagement.Core.Toolset)KitManagement.Core.KitManager.GetKit(kitType, kitName);
 
           // A null result from GetKit throws here and is reported as "Did not find", not as False.
-          ret = toolSetNew.IsDefault;
+          ret = toolset.IsDefault;
         }
         if (kitType == KitRequestEnum.Platform)
         {
-          KitManagement.Core.Platform toolSetNew = (KitManagement.Core.Platform)KitManagement.Core.KitManager.GetKit(kitType, toolsetName);
+          KitManagement.Core.Platform platform = (KitManagement.Core.Platform)KitManagement.Core.KitManager.GetKit(kitType, kitName);
 
-          ret = toolSetNew.IsDefault;
+          ret = platform.IsDefault;
         }
         if (kitType == KitRequestEnum.Testset)
         {
-          KitManagement.Core.Testset toolSetNew = (KitManagement.Core.Testset)KitManagement.Core.KitManager.GetKit(kitType, toolsetName);
+          KitManagement.Core.Testset testset = (KitManagement.Core.Testset)KitManagement.Core.KitManager.GetKit(kitType, kitName);
 
-          ret = toolSetNew.IsDefault;
+          ret = testset.IsDefault;
         }
 
         if (outputToFile)
@@ -139,13 +139,13 @@ namespace KM
       // Reached only after an exception, since the try block always returns.
       if (outputToFile)
       {
-        fw.WriteOneLine("Did not find " + toolsetName);
+        fw.WriteOneLine("Did not find " + kitName);
         fw.WriteErrorCode(1);
         fw.Close();
       }
       else
       {
-        Console.WriteLine("Did not find " + toolsetName);
+        Console.WriteLine("Did not find " + kitName);
       }
 
       return 1;

@@ -35,12 +35,12 @@ namespace KM
         public override CLIUnnamedParameter[] UnNamedParameters
         {
             get {
-                List<CLIUnnamedParameter> CLIUnnamedParameters
+                List<CLIUnnamedParameter> unnamedParameters
                     = new List<CLIUnnamedParameter>();
 
-                CLIUnnamedParameters.Add(new CLIUnnamedParameter("", ""));
+                unnamedParameters.Add(new CLIUnnamedParameter("", ""));
 
-                return CLIUnnamedParameters.ToArray();
+                return unnamedParameters.ToArray();
             }
         }
 
