@@ -295,11 +295,11 @@ namespace KM
             {
                 if (shouldWriteToFile)
                 {
-                    fw.WriteOneLine(kitMgrException.Message.ToString());
+                    fw.WriteOneLine(kitMgrException.Message);
                 }
                 else
                 {
-                    Console.WriteLine(kitMgrException.Message.ToString());
+                    Console.WriteLine(kitMgrException.Message);
                 }
             }
             if (shouldWriteToFile)

@@ -184,12 +184,12 @@ namespace KM
             {
                 if (bwriteToFile == true)
                 {
-                    fw.WriteOneLine(kitMgrException.Message.ToString());
+                    fw.WriteOneLine(kitMgrException.Message);
                     fw.WriteOneLine("Did not find a current kit");
                 }
                 else
                 {
-                    Console.WriteLine(kitMgrException.Message.ToString());
+                    Console.WriteLine(kitMgrException.Message);
                     Console.WriteLine("Did not find a current kit");
                 }
             }

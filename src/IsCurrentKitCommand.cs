@@ -132,9 +132,9 @@ namespace KM
       catch (Exception ex)
       {
         if (outputToFile)
-          fw.WriteOneLine(ex.Message.ToString());
+          fw.WriteOneLine(ex.Message);
         else
-          Console.WriteLine(ex.Message.ToString());
+          Console.WriteLine(ex.Message);
       }
       // Reached only after an exception, since the try block always returns.
       if (outputToFile)

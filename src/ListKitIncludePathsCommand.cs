@@ -105,8 +105,8 @@ namespace KM
         // With no name, the first platform marked IsDefault is used.
         if (string.IsNullOrEmpty(kitName))
         {
-          // The cast assumes GetKits returns an object array holding only Platform instances.
-          foreach (Platform plat in (object[])KitManager.GetKits(KitRequestEnum.Platform))
+          // Each element is cast to Platform, so GetKits must hold only Platform instances.
+          foreach (Platform plat in KitManager.GetKits(KitRequestEnum.Platform))
           {
             if (plat.IsDefault)
             {

@@ -146,13 +146,11 @@ namespace KM
 
       if (kitType == KitRequestEnum.Toolset)
       {
-        KitManagement.Core.Toolset toolSetNew = null;
-
         if (string.IsNullOrEmpty(kitName))
         {
           // With no name, the first kit marked IsDefault is used; when none is, kitObject stays
           // null.
-          foreach (KitManagement.Core.Toolset toolSet in (object[])KitManagement.Core.KitManager.GetKits(kitType))
+          foreach (KitManagement.Core.Toolset toolSet in KitManagement.Core.KitManager.GetKits(kitType))
             if (toolSet.IsDefault)
             {
               kitObject = toolSet;
@@ -164,19 +162,15 @@ namespace KM
 
         if (kitObject != null)
         {
-          toolSetNew = (Toolset)kitObject;
-
-          msgError = toolSetNew.QueryXPath(xPath, ref xPathValue);
+          msgError = ((Toolset)kitObject).QueryXPath(xPath, ref xPathValue);
         }
       }
 
       if (kitType == KitRequestEnum.Platform)
       {
-        KitManagement.Core.Platform platformInstance = null;
-
         if (string.IsNullOrEmpty(kitName))
         {
-          foreach (KitManagement.Core.Platform platform in (object[])KitManagement.Core.KitManager.GetKits(kitType))
+          foreach (KitManagement.Core.Platform platform in KitManagement.Core.KitManager.GetKits(kitType))
             if (platform.IsDefault)
             {
               kitObject = platform;
@@ -188,22 +182,18 @@ namespace KM
 
         if (kitObject != null)
         {
-          platformInstance = (Platform)kitObject;
-
-          msgError = platformInstance.QueryXPath(xPath, ref xPathValue);
+          msgError = ((Platform)kitObject).QueryXPath(xPath, ref xPathValue);
         }
       }
 
       if (kitType == KitRequestEnum.Testset)
       {
-        KitManagement.Core.Testset testset = null;
-
         if (string.IsNullOrEmpty(kitName))
         {
-          foreach (KitManagement.Core.Testset tester in (object[])KitManagement.Core.KitManager.GetKits(kitType))
-            if (tester.IsDefault)
+          foreach (KitManagement.Core.Testset testset in KitManagement.Core.KitManager.GetKits(kitType))
+            if (testset.IsDefault)
             {
-              kitObject = tester;
+              kitObject = testset;
               break;
             }
         }
@@ -212,9 +202,7 @@ namespace KM
 
         if (kitObject != null)
         {
-          testset = (Testset)kitObject;
-
-          msgError = testset.QueryXPath(xPath, ref xPathValue);
+          msgError = ((Testset)kitObject).QueryXPath(xPath, ref xPathValue);
         }
       }
 

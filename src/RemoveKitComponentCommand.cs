@@ -90,7 +90,7 @@ namespace KM
       }
       catch (Exception ex)
       {
-        Console.WriteLine(ex.Message.ToString());
+        Console.WriteLine(ex.Message);
       }
 
       try
@@ -102,8 +102,7 @@ namespace KM
         {
           if (t.IsDefault)
           {
-            IEnumerable<ToolsetComponent> ot = t.OptionalComponents;
-            foreach (ToolsetComponent optionalComponent in ot)
+            foreach (ToolsetComponent optionalComponent in t.OptionalComponents)
             {
               // Case-sensitive match; only the first matching component is uninstalled.
               if (optionalComponent.Name.Equals(optionalComponentName))
@@ -120,8 +119,7 @@ namespace KM
               }
             }
 
-            IEnumerable<ToolsetComponent> dt = t.DefaultComponents;
-            foreach (ToolsetComponent defaultComponent in dt)
+            foreach (ToolsetComponent defaultComponent in t.DefaultComponents)
             {
               if (defaultComponent.Name.Equals(optionalComponentName))
               {
@@ -151,12 +149,12 @@ namespace KM
       {
         if (outputToFile)
         {
-          fw.WriteOneLine(ex.Message.ToString());
+          fw.WriteOneLine(ex.Message);
           fw.WriteOneLine("Did not find a current toolset.");
         }
         else
         {
-          Console.WriteLine(ex.Message.ToString());
+          Console.WriteLine(ex.Message);
           Console.WriteLine("Did not find a current toolset.");
         }
       }

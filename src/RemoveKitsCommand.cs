@@ -97,7 +97,7 @@ namespace KM
       catch(Exception ex)
       {
         // The inner exception is not kept, so only its message reaches the caller.
-        string exceptionMessage = String.Format("Unable to remove all {0}s. {1}", kitType.ToString(), ex.Message.ToString());        
+        string exceptionMessage = String.Format("Unable to remove all {0}s. {1}", kitType, ex.Message);        
 
         OutputHelper.WriteException(exceptionMessage, null, outputToFile);
 
