@@ -120,7 +120,7 @@ namespace KM
                     if (r.IsDefault == true)
                     {
                         hasFoundDefault = true;
-                        OutputHelper.WriteResults(r.Name, 0, bwriteToFile);
+                        OutputHelper.WriteResults(r.Name, CLIConstants.SUCCESS_CODE, bwriteToFile);
                         // Only the first kit marked as default is reported for each type.
                         break;
                     }
@@ -133,7 +133,7 @@ namespace KM
                     if (r.IsDefault == true)
                     {
                         hasFoundDefault = true;
-                        OutputHelper.WriteResults(r.Name, 0, bwriteToFile);
+                        OutputHelper.WriteResults(r.Name, CLIConstants.SUCCESS_CODE, bwriteToFile);
                         break;
                     }
                 }
@@ -146,7 +146,7 @@ namespace KM
                     if (r.IsDefault == true)
                     {
                         hasFoundDefault = true;
-                        OutputHelper.WriteResults(r.Name, 0, bwriteToFile);
+                        OutputHelper.WriteResults(r.Name, CLIConstants.SUCCESS_CODE, bwriteToFile);
                         break;
                     }
                 }
@@ -160,7 +160,7 @@ namespace KM
                 OutputHelper.WriteResults(@"Failed to find default kit. \nPlease set a valid kit as the default.", -1, bwriteToFile);
                 return -1;
             }
-            return 0;
+            return CLIConstants.SUCCESS_CODE;
         }
     }
 }

@@ -133,8 +133,8 @@ namespace KM
                 return -1;
             }
 
-            OutputHelper.WriteResults(currentKitPath, 0, bwriteToFile);
-            return 0;
+            OutputHelper.WriteResults(currentKitPath, CLIConstants.SUCCESS_CODE, bwriteToFile);
+            return CLIConstants.SUCCESS_CODE;
         }
     }
 }

@@ -119,7 +119,7 @@ namespace KM
         if (outputToFile)
         {
           fw.WriteOneLine(ret.ToString());
-          fw.WriteErrorCode(0);
+          fw.WriteErrorCode(CLIConstants.SUCCESS_CODE);
           fw.Close();
         }
         else
@@ -127,7 +127,7 @@ namespace KM
           Console.WriteLine(ret);
         }
 
-        return 0;
+        return CLIConstants.SUCCESS_CODE;
       }
       catch (Exception ex)
       {

@@ -95,7 +95,7 @@ namespace KM
       // The type flags are independent checks, so -t -p -e runs all three sections in one call.
       if (flags.Contains("Toolset") || flags.Contains("t"))
       {
-        OutputHelper.WriteResults("No include paths available", 0, outputToFile);
+        OutputHelper.WriteResults("No include paths available", CLIConstants.SUCCESS_CODE, outputToFile);
       }
 
       if (flags.Contains("Platform") || flags.Contains("p"))
@@ -151,16 +151,16 @@ namespace KM
 
         if (outputToFile)
         {
-          OutputHelper.WriteResults(results.ToString(), 0, outputToFile);
+          OutputHelper.WriteResults(results.ToString(), CLIConstants.SUCCESS_CODE, outputToFile);
         }
       }
 
       if (flags.Contains("Testset") || flags.Contains("e"))
       {
-        OutputHelper.WriteResults("No include paths available", 0, outputToFile);
+        OutputHelper.WriteResults("No include paths available", CLIConstants.SUCCESS_CODE, outputToFile);
       }
 
-      return 0;
+      return CLIConstants.SUCCESS_CODE;
     }
     #endregion public override Execute
   }

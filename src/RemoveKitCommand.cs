@@ -116,10 +116,10 @@ namespace KM
 
       msg = String.Format("{0} \"{1}\" was successfully removed.", kitType, path);
       
-      OutputHelper.WriteResults(msg, 0, outputToFile);
+      OutputHelper.WriteResults(msg, CLIConstants.SUCCESS_CODE, outputToFile);
 
 
-      return 0;
+      return CLIConstants.SUCCESS_CODE;
     }
   }
 }

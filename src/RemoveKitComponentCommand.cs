@@ -111,11 +111,11 @@ namespace KM
 
                 if (outputToFile)
                 {
-                  fw.WriteErrorCode(0);
+                  fw.WriteErrorCode(CLIConstants.SUCCESS_CODE);
                   fw.Close();
                 }
 
-                return 0;
+                return CLIConstants.SUCCESS_CODE;
               }
             }
 
@@ -127,11 +127,11 @@ namespace KM
 
                 if (outputToFile)
                 {
-                  fw.WriteErrorCode(0);
+                  fw.WriteErrorCode(CLIConstants.SUCCESS_CODE);
                   fw.Close();
                 }
 
-                return 0;
+                return CLIConstants.SUCCESS_CODE;
               }
             }
           }

@@ -106,9 +106,9 @@ namespace KM
 
       msg = String.Format("All {0}s were successfully removed.", kitType);
 
-      OutputHelper.WriteResults(msg, 0, outputToFile);
+      OutputHelper.WriteResults(msg, CLIConstants.SUCCESS_CODE, outputToFile);
 
-      return 0;
+      return CLIConstants.SUCCESS_CODE;
     }
   }
 }

@@ -162,9 +162,9 @@ namespace KM
                         "The default {0} is already configured to \"{1}\"",
                         kitTypeString, kitTarget);
 
-                    OutputHelper.WriteResults(cdString, 0, outputToFile);
+                    OutputHelper.WriteResults(cdString, CLIConstants.SUCCESS_CODE, outputToFile);
 
-                    return 0;
+                    return CLIConstants.SUCCESS_CODE;
                 }
                 else
                 {
@@ -281,9 +281,9 @@ namespace KM
             String returnString = string.Format(
                 "Successfully changed default {0} to \"{1}\"",
                 kitType, kitTarget);
-            OutputHelper.WriteResults(returnString, 0, outputToFile);
+            OutputHelper.WriteResults(returnString, CLIConstants.SUCCESS_CODE, outputToFile);
 
-            return 0;
+            return CLIConstants.SUCCESS_CODE;
         }
 
         /* Given a Kit Type, which could be one of Toolset, Platform or

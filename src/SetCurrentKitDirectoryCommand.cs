@@ -146,8 +146,8 @@ namespace KM
                     "Successfully changed {0} repository to \"{1}\"",
                     string.Join(", ", kitTypes), unnamedArgs[1]);
                 OutputHelper.WriteResults(returnString,
-                    0, outputToFile);
-                return 0;
+                    CLIConstants.SUCCESS_CODE, outputToFile);
+                return CLIConstants.SUCCESS_CODE;
             }
         }
     }

@@ -157,8 +157,8 @@ namespace KM
                 "Successfully changed kit repository to \"{0}\"", 
                 unnamedArgs[1]);
             OutputHelper.WriteResults(returnString, 
-                0, outputToFile);
-            return 0;
+                CLIConstants.SUCCESS_CODE, outputToFile);
+            return CLIConstants.SUCCESS_CODE;
         }
     }
 }

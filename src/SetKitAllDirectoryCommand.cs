@@ -88,8 +88,8 @@ namespace KM
                 return -1;
             }
 
-            OutputHelper.WriteResults(string.Format("Successfully changed kit repository to \"{0}\"", directory), 0, outputToFile);
-            return 0;
+            OutputHelper.WriteResults(string.Format("Successfully changed kit repository to \"{0}\"", directory), CLIConstants.SUCCESS_CODE, outputToFile);
+            return CLIConstants.SUCCESS_CODE;
 
         }
     }
