@@ -111,7 +111,7 @@ namespace KM
             string kitToUse = "";
             // Goes right after the kit name in the header. It becomes " (current):" only when the
             // default toolset is used.
-            string isDefault = ":";
+            string headerSuffix = ":";
             //We need to see if the user typed in tofile as the last parameter. This will determine how we are going to process and write our file.
             var shouldWriteToFile = string.Equals(unnamedParameters[unnamedParameters.Count - 1].ToLower(), "tofile");
             bool hasAKit = false;
@@ -140,7 +140,7 @@ namespace KM
                     if (t.IsDefault)
                     {
                         kitToUse = t.Name;
-                        isDefault = " (current):";
+                        headerSuffix = " (current):";
                         break;
                     }
                 }
@@ -186,11 +186,11 @@ namespace KM
                 IEnumerable<ToolsetComponent> optionalComponents = t.OptionalComponents;
                 if (shouldWriteToFile)
                 {
-                    fw.WriteOneLine("Components for toolset " + kitToUse + isDefault);
+                    fw.WriteOneLine("Components for toolset " + kitToUse + headerSuffix);
                 }
                 else
                 {
-                    Console.WriteLine("Components for toolset {0}{1}", kitToUse, isDefault);
+                    Console.WriteLine("Components for toolset {0}{1}", kitToUse, headerSuffix);
                 }
                 // The widest optional name sets the padding. For example, with names "ab" and
                 // "abcd" the format is "{0,-4} (installed)", so both status markers line up.
